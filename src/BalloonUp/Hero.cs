@@ -1,0 +1,23 @@
+using UnityEngine;
+
+namespace BalloonUp
+{
+    /// <summary>
+    /// Both callbacks are empty, so this component adds no behaviour.
+    /// </summary>
+    public class Hero : MonoBehaviour
+    {
+
+        // Use this for initialization
+        void Start()
+        {
+
+        }
+
+        // Update is called once per frame
+        void Update()
+        {
+
+        }
+    }
+}
