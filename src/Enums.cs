@@ -184,6 +184,7 @@ public enum SkinGetType
     Level = 4,
     Wheel = 5,
     DailyReward = 6,
+    ContinueLogin = 7,
 }
 
 public enum YMADState

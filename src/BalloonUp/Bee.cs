@@ -74,7 +74,7 @@ namespace BalloonUp
             if (isExplode)
                 return;
             var harmer = collision.gameObject.GetComponent<Harmer>();
-            var not = GetComponent<Bee>() != null;
+            var not = collision.gameObject.GetComponent<Bee>() != null;
             if (harmer != null && !not)
             {
                 if (collision.relativeVelocity.magnitude >= harmer.harmForce)

@@ -1,0 +1,33 @@
+using UnityEngine;
+
+/// <summary>
+/// 游戏状态：弹出说明或提示面板时锁住游戏。
+/// </summary>
+public class GameData
+{
+    private static GameData instance;
+
+    public bool isLocked;
+
+    public static GameData getInstance()
+    {
+        if (null == instance)
+        {
+            instance = new GameData();
+        }
+        return instance;
+    }
+
+    /// <summary>
+    /// Remembers the lock; with pauseTime, play stops (timeScale 0) while locked and resumes when
+    /// unlocked.
+    /// </summary>
+    public void lockGame(bool locked, bool pauseTime)
+    {
+        isLocked = locked;
+        if (pauseTime)
+        {
+            Time.timeScale = locked ? 0f : 1f;
+        }
+    }
+}
