@@ -40,6 +40,13 @@ public abstract class GameTest : IDisposable
         }
     }
 
+    /// <summary>Starts the game and plays level 1-1 from the menus, as a player would.</summary>
+    protected static void PlayFirstLevel()
+    {
+        Boot();
+        Run("click playButton", "click button 1", "click itemButton 1");
+    }
+
     protected static T Find<T>(string name) where T : Component
     {
         return Program.Find(name).GetComponent<T>();
