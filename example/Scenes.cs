@@ -18,6 +18,14 @@ public static class Scenes
         { "skinItemPrefab", typeof(SkinItem) },
     };
 
+    // Children that sit inside another in the prefab, so that hiding the root hides them too.
+    static readonly string[,] nested =
+    {
+        { "priceText", "priceRoot" }, { "videoBar", "videoProgressRoot" }, { "videoProgressText", "videoProgressRoot" },
+        { "levelCountBar", "levelCountProgressRoot" }, { "levelCountProgressText", "levelCountProgressRoot" },
+        { "stars", "starRoot" }, { "nextButtonText", "nextButton" },
+    };
+
     // The panels that close by their closeBtn.
     static readonly Type[] closeByButton = { typeof(SkinUI), typeof(SettingUI), typeof(PauseUI) };
 
@@ -131,6 +139,15 @@ public static class Scenes
                     Wire(c);
                 }
                 f.SetValue(owner, c);
+            }
+        }
+        for (int i = 0; i < nested.GetLength(0); i++)
+        {
+            Transform child = owner.transform.Find(nested[i, 0]);
+            Transform root = owner.transform.Find(nested[i, 1]);
+            if (child != null && root != null)
+            {
+                child.SetParent(root, false);
             }
         }
     }

@@ -5,9 +5,13 @@ using UnityEngine;
 /// <summary>The AdMob wrapper: interstitials only, and there never is one.</summary>
 public class AdmobSDK : MonoBehaviour
 {
+    /// <summary>How many times an interstitial was asked for.</summary>
+    public int interstitialRequests;
+
     /// <summary>Answers false: there is no ad to show.</summary>
     public bool ShowInterstitial()
     {
+        interstitialRequests++;
         Debug.Log("AdmobSDK.ShowInterstitial: no ad service here, nothing shown");
         return false;
     }
