@@ -418,22 +418,6 @@ namespace UnityEngine
             IEnumerator routine = result as IEnumerator;
             return routine == null ? null : Engine.StartRoutine(this, routine);
         }
-
-        public void StopAllCoroutines()
-        {
-            foreach (Coroutine c in Engine.routines)
-            {
-                if (c.owner == (object)this)
-                {
-                    c.done = true;
-                }
-            }
-        }
-
-        public static void print(object message)
-        {
-            Debug.Log(message);
-        }
     }
 
     public class Transform : Component, IEnumerable
@@ -619,11 +603,6 @@ namespace UnityEngine
             Vector3 q = parentT == null ? p : parentT.InverseTransformPoint(p);
             q = new Quaternion(-localAngle) * (q - localPos);
             return new Vector3(Div(q.x, localScl.x), Div(q.y, localScl.y), Div(q.z, localScl.z));
-        }
-
-        public Vector3 TransformDirection(Vector3 d)
-        {
-            return rotation * d;
         }
 
         // Moves along the local axes.

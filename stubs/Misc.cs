@@ -23,11 +23,6 @@ namespace UnityEngine
         {
             get { return Engine.FrameTime; }
         }
-
-        public static int frameCount
-        {
-            get { return Engine.frameCount; }
-        }
     }
 
     public enum KeyCode
@@ -61,11 +56,6 @@ namespace UnityEngine
         public static void Log(object message)
         {
             Write("", message);
-        }
-
-        public static void LogWarning(object message)
-        {
-            Write("Warning: ", message);
         }
 
         public static void LogError(object message)

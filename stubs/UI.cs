@@ -20,12 +20,6 @@ namespace UnityEngine.Events
             }
         }
 
-        /// <summary>Removes one registration of that listener.</summary>
-        public void RemoveListener(UnityAction call)
-        {
-            listeners.Remove(call);
-        }
-
         public void RemoveAllListeners()
         {
             listeners.Clear();
@@ -58,8 +52,6 @@ namespace UnityEngine.UI
         {
         }
 
-        public bool interactable = true;
-
         // Private, so Instantiate leaves it out and the copy makes its own.
         private ButtonClickedEvent clickEvent = new ButtonClickedEvent();
 
@@ -69,10 +61,10 @@ namespace UnityEngine.UI
             set { clickEvent = value ?? new ButtonClickedEvent(); }
         }
 
-        /// <summary>A click: calls the listeners when the button is active, enabled and interactable.</summary>
+        /// <summary>A click: calls the listeners when the button is active and enabled.</summary>
         public void OnPointerClick(PointerEventData eventData)
         {
-            if (interactable && enabled && gameObject.activeInHierarchy)
+            if (enabled && gameObject.activeInHierarchy)
             {
                 clickEvent.Invoke();
             }

@@ -47,13 +47,6 @@ namespace UnityEngine
             return a.x * b.x + a.y * b.y;
         }
 
-        /// <summary>Linear interpolation, t held to 0..1.</summary>
-        public static Vector2 Lerp(Vector2 a, Vector2 b, float t)
-        {
-            t = Mathf.Clamp01(t);
-            return new Vector2(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t);
-        }
-
         public static Vector2 operator +(Vector2 a, Vector2 b) { return new Vector2(a.x + b.x, a.y + b.y); }
         public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
         public static Vector2 operator -(Vector2 a) { return new Vector2(-a.x, -a.y); }
@@ -124,18 +117,6 @@ namespace UnityEngine
             return (a - b).magnitude;
         }
 
-        public static float Dot(Vector3 a, Vector3 b)
-        {
-            return a.x * b.x + a.y * b.y + a.z * b.z;
-        }
-
-        /// <summary>Linear interpolation, t held to 0..1.</summary>
-        public static Vector3 Lerp(Vector3 a, Vector3 b, float t)
-        {
-            t = Mathf.Clamp01(t);
-            return new Vector3(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t);
-        }
-
         public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
         public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
         public static Vector3 operator -(Vector3 a) { return new Vector3(-a.x, -a.y, -a.z); }
@@ -201,11 +182,6 @@ namespace UnityEngine
             return new Quaternion(z);
         }
 
-        public static Quaternion Inverse(Quaternion rotation)
-        {
-            return new Quaternion(-rotation.angle);
-        }
-
         /// <summary>Combines two rotations (angles add).</summary>
         public static Quaternion operator *(Quaternion a, Quaternion b)
         {
@@ -252,11 +228,8 @@ namespace UnityEngine
     /// <summary>Float maths helpers.</summary>
     public static class Mathf
     {
-        public const float PI = (float)Math.PI;
         public const float Deg2Rad = (float)(Math.PI / 180.0);
         public const float Rad2Deg = (float)(180.0 / Math.PI);
-        public const float Epsilon = float.Epsilon;
-        public const float Infinity = float.PositiveInfinity;
 
         public static float Clamp(float value, float min, float max)
         {
@@ -276,14 +249,8 @@ namespace UnityEngine
             return value > max ? max : value;
         }
 
-        public static float Clamp01(float value)
-        {
-            return Clamp(value, 0f, 1f);
-        }
-
         public static float Abs(float f) { return Math.Abs(f); }
         public static int Abs(int i) { return Math.Abs(i); }
-        public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
         public static float Sin(float f) { return (float)Math.Sin(f); }
         public static float Cos(float f) { return (float)Math.Cos(f); }
         public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }
@@ -291,18 +258,6 @@ namespace UnityEngine
         public static float Max(float a, float b) { return a > b ? a : b; }
         public static int Min(int a, int b) { return a < b ? a : b; }
         public static int Max(int a, int b) { return a > b ? a : b; }
-
-        /// <summary>Linear interpolation, t held to 0..1.</summary>
-        public static float Lerp(float a, float b, float t)
-        {
-            return a + (b - a) * Clamp01(t);
-        }
-
-        /// <summary>True when the two floats differ by less than a tiny, magnitude-scaled amount.</summary>
-        public static bool Approximately(float a, float b)
-        {
-            return Math.Abs(b - a) < Math.Max(1e-6f * Math.Max(Math.Abs(a), Math.Abs(b)), 1e-6f);
-        }
     }
 
     /// <summary>Random numbers from one shared generator.</summary>
@@ -359,7 +314,6 @@ namespace UnityEngine
         public static Color red { get { return new Color(1f, 0f, 0f, 1f); } }
         public static Color white { get { return new Color(1f, 1f, 1f, 1f); } }
         public static Color yellow { get { return new Color(1f, 0.92156863f, 0.015686275f, 1f); } }
-        public static Color clear { get { return new Color(0f, 0f, 0f, 0f); } }
 
         public static bool operator ==(Color x, Color y)
         {
@@ -409,16 +363,6 @@ namespace UnityEngine
         public Vector3 min { get { return center - halfSize; } }
         public Vector3 max { get { return center + halfSize; } }
 
-        /// <summary>True when the point lies inside or on the box.</summary>
-        public bool Contains(Vector3 point)
-        {
-            Vector3 lo = min;
-            Vector3 hi = max;
-            return point.x >= lo.x && point.x <= hi.x
-                && point.y >= lo.y && point.y <= hi.y
-                && point.z >= lo.z && point.z <= hi.z;
-        }
-
         /// <summary>Grows the box so that it holds the point.</summary>
         public void Encapsulate(Vector3 point)
         {
@@ -428,11 +372,6 @@ namespace UnityEngine
             hi = new Vector3(Math.Max(hi.x, point.x), Math.Max(hi.y, point.y), Math.Max(hi.z, point.z));
             center = (lo + hi) * 0.5f;
             halfSize = (hi - lo) * 0.5f;
-        }
-
-        public override string ToString()
-        {
-            return "Center: " + center + ", Extents: " + halfSize;
         }
     }
 
