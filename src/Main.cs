@@ -30,7 +30,7 @@ public class Main : Singleton<Main>
     // 随机一个推荐游戏，列表为空时返回 null。
     public SelviLinGameData GetRandomSelviLinGameData()
     {
-        if (null == selviLinGameDataList || selviLinGameDataList.Count == 0)
+        if (selviLinGameDataList.Count == 0)
         {
             return null;
         }

@@ -19,21 +19,12 @@ public class SelviLinGameItem : MonoBehaviour
             return;
         }
 
-        if (null != iconImage)
+        iconImage.sprite = Resources.Load<Sprite>(UConst.HKeyGameIconPath + data.gameType);
+        nameText.text = data.gameName;
+        button.onClick.RemoveAllListeners();
+        button.onClick.AddListener(() =>
         {
-            iconImage.sprite = Resources.Load<Sprite>(UConst.HKeyGameIconPath + data.gameType);
-        }
-        if (null != nameText)
-        {
-            nameText.text = data.gameName;
-        }
-        if (null != button)
-        {
-            button.onClick.RemoveAllListeners();
-            button.onClick.AddListener(() =>
-            {
-                Application.OpenURL(data.url);
-            });
-        }
+            Application.OpenURL(data.url);
+        });
     }
 }

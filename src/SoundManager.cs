@@ -7,20 +7,9 @@ public class SoundManager : Singleton<SoundManager>
 {
     public AudioSource musicSource;
 
-    private bool soundOpen = true;
-    private bool musicOpen = true;
+    public bool SoundOpen { get; private set; } = true;
 
-    public bool SoundOpen
-    {
-        get { return soundOpen; }
-        private set { soundOpen = value; }
-    }
-
-    public bool MusicOpen
-    {
-        get { return musicOpen; }
-        private set { musicOpen = value; }
-    }
+    public bool MusicOpen { get; private set; } = true;
 
     /// <summary>
     /// Plays Resources "Sound/name" and returns the source, so a looping sound can be stopped by

@@ -20,10 +20,6 @@ public static class Util
     /// </summary>
     public static string GetStringByTime(int seconds)
     {
-        if (seconds < 0)
-        {
-            seconds = 0;
-        }
         int hour = seconds / 3600;
         int minute = seconds % 3600 / 60;
         int second = seconds % 60;

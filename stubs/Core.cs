@@ -49,11 +49,6 @@ namespace UnityEngine
             return name + " (" + GetType().Name + ")";
         }
 
-        internal Object Copy()
-        {
-            return (Object)MemberwiseClone();
-        }
-
         public static Object Instantiate(Object original)
         {
             return Engine.Clone(original, null);

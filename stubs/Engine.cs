@@ -608,10 +608,6 @@ namespace UnityEngine
         {
             GameObject go = original as GameObject;
             Component comp = original as Component;
-            if (go == null && comp == null)
-            {
-                return original.Copy();
-            }
             Dictionary<object, object> map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
             GameObject source = go ?? comp.gameObject;
             GameObject copy = CopyTree(source, map);
