@@ -495,12 +495,9 @@ namespace UnityEngine
             }
         }
 
+        // OnDisable for the object that went inactive and for its children that were active.
         static void Deactivate(GameObject go)
         {
-            if (!go.activeFlag)
-            {
-                return;
-            }
             foreach (Component c in go.components.ToArray())
             {
                 if (c.awoken && !c.destroyed && c is Behaviour && ((Behaviour)c).enabledFlag)
@@ -510,7 +507,10 @@ namespace UnityEngine
             }
             foreach (Transform child in go.transform.children.ToArray())
             {
-                Deactivate(child.gameObject);
+                if (child.gameObject.activeFlag)
+                {
+                    Deactivate(child.gameObject);
+                }
             }
         }
 

@@ -577,7 +577,7 @@ public class PieceHazardTests : GameTest
         Assert.True(barrel == null);
         Assert.Equal(1, flame.transform.localScale.x);
         Assert.True(sound.isPlaying);
-        flame.GetComponent<Flame>().enabled = false;
+        flame.SetActive(false);
         Assert.False(sound.isPlaying);
     }
 }
