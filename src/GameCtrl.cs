@@ -207,11 +207,10 @@ public class GameCtrl : Singleton<GameCtrl>
         coin = PlayerPrefs.GetInt(UConst.KEY_COIN_COUNT, UConst.VALUE_DEFAULT_COIN_COUNT);
         videoCount = PlayerPrefs.GetInt(UConst.KEY_VIDEO_COUNT, 0);
         string temp = PlayerPrefs.GetString(UConst.KEY_FULLCOIN_TIME, string.Empty);
-        // With no saved timestamp, a full cycle starts now and is saved so the next launch parses
-        // a value.
+        // With no saved timestamp, the current time is saved so the next launch parses a value.
         if (string.IsNullOrEmpty(temp))
         {
-            UpdateFullCoinTime(DateTime2SecondTime(DateTime.Now) + UConst.VALUE_FULLCOIN_CYCLE_TIME);
+            UpdateFullCoinTime(DateTime2SecondTime(DateTime.Now));
         }
         else
         {

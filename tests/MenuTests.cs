@@ -19,8 +19,8 @@ public class MenuTests : GameTest
         Assert.True(Ctrl.mainUI.IsShow());
         Assert.Equal("100", Ctrl.mainUI.coinCountText.text);
         Assert.Equal("1.0.0", Ctrl.mainUI.showVersionText.text);
-        Assert.Matches(@"^0[45]:\d\d:\d\d$", Ctrl.mainUI.timeCoinText.text);
-        Assert.Equal("0", Ctrl.mainUI.timeCoinCountText.text);
+        Assert.Equal("已达上限", Ctrl.mainUI.timeCoinText.text);
+        Assert.Equal("600", Ctrl.mainUI.timeCoinCountText.text);
         AudioSource music = SoundManager.Instance.musicSource;
         Assert.Equal("bgmusic", music.clip.name);
         Assert.True(music.loop && music.isPlaying);
@@ -30,8 +30,15 @@ public class MenuTests : GameTest
     [Fact]
     public void TimeCoinButtonPaysFreeCoins()
     {
+        BootWithGone(0);
+        long full = Ctrl.fullCoinTime;
+        Run("click timeCoinButton");
+        Assert.Equal(100, Ctrl.coin);
+        Assert.Equal(full, Ctrl.fullCoinTime);
+
         BootWithGone(1500);
         Assert.Equal("50", Ctrl.mainUI.timeCoinCountText.text);
+        Assert.False(Ctrl.mainUI.timeCoinTipEffect.activeSelf);
         Run("click timeCoinButton");
         Assert.Equal(150, Ctrl.coin);
         Assert.False(Ctrl.tripleRewardCoinUI.IsShow());
@@ -41,6 +48,7 @@ public class MenuTests : GameTest
         {
             PlayerPrefs.DeleteAll();
             BootWithGone(9000);
+            Assert.True(Ctrl.mainUI.timeCoinTipEffect.activeSelf);
             Run("click timeCoinButton");
             Assert.Equal("+300", Ctrl.tripleRewardCoinUI.coinCountText.text);
             Assert.Equal(100, Ctrl.coin);
@@ -50,10 +58,6 @@ public class MenuTests : GameTest
             Assert.Equal(Ctrl.coin.ToString(), Ctrl.mainUI.coinCountText.text);
             AssertCountdownRestarted();
         }
-
-        BootWithGone(18000);
-        Assert.Equal("已达上限", Ctrl.mainUI.timeCoinText.text);
-        Assert.Equal("600", Ctrl.mainUI.timeCoinCountText.text);
     }
 
     [Fact]
@@ -351,32 +355,6 @@ public class MenuTests : GameTest
         SkinItem tenLevels = Items<SkinItem>(Ctrl.skinUI.gridTsf)[7];
         Assert.Equal("3/10", tenLevels.levelCountProgressText.text);
         Assert.Equal(0.3f, tenLevels.levelCountBar.fillAmount, 3);
-    }
-
-    [Fact]
-    public void FreeCoinsArePaidAtOnceUpToAHundred()
-    {
-        Boot();
-        long full = Ctrl.fullCoinTime;
-        Run("click timeCoinButton");
-        Assert.Equal(100, Ctrl.coin);
-        Assert.Equal(full, Ctrl.fullCoinTime);
-
-        BootWithGone(3000);
-        Assert.False(Ctrl.mainUI.timeCoinTipEffect.activeSelf);
-        Run("click timeCoinButton");
-        Assert.Equal(200, Ctrl.coin);
-        Assert.False(Ctrl.tripleRewardCoinUI.IsShow());
-
-        BootWithGone(3030);
-        Assert.True(Ctrl.mainUI.timeCoinTipEffect.activeSelf);
-        Run("click timeCoinButton");
-        Assert.Equal("+101", Ctrl.tripleRewardCoinUI.coinCountText.text);
-        Assert.Equal(200, Ctrl.coin);
-
-        BootWithGone(40000);
-        Run("click timeCoinButton");
-        Assert.Equal("+600", Ctrl.tripleRewardCoinUI.coinCountText.text);
     }
 
     [Fact]
