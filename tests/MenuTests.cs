@@ -6,8 +6,6 @@ using Xunit;
 
 public class MenuTests : GameTest
 {
-    const string Market = "market://details?id=com.velrotra.balloonhero";
-
     [Fact]
     public void StartOpensTheMainMenu()
     {
@@ -290,13 +288,14 @@ public class MenuTests : GameTest
     [Fact]
     public void RateButtonsOpenTheMarketPage()
     {
+        string market = "market://details?id=" + Const.AndroidBuddleId;
         Boot();
         Run("click rateButton");
-        Assert.Equal(Market, Application.lastOpenedURL);
+        Assert.Equal(market, Application.lastOpenedURL);
         Run("click playButton", "click button 1", "click itemButton 1", "click pauseButton");
         Application.lastOpenedURL = null;
         Run("click rateButton");
-        Assert.Equal(Market, Application.lastOpenedURL);
+        Assert.Equal(market, Application.lastOpenedURL);
         Run("click contionueButton", "send fail OnTriggerEnter2D torso");
         Application.lastOpenedURL = null;
         UnityEngine.Object.FindObjectOfType<Main>().channelType = EChannelType.AppleStore;
