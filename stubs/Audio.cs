@@ -7,10 +7,6 @@ namespace UnityEngine
     public class AudioClip : Object
     {
         public float length = 1f;
-
-        public AudioClip()
-        {
-        }
     }
 
     /// <summary>

@@ -54,11 +54,6 @@ namespace UnityEngine
             return Engine.Clone(original, null);
         }
 
-        public static Object Instantiate(Object original, Transform parent)
-        {
-            return Engine.Clone(original, parent);
-        }
-
         public static T Instantiate<T>(T original) where T : Object
         {
             return (T)Engine.Clone(original, null);
@@ -121,10 +116,6 @@ namespace UnityEngine
         // A prefab registered as a resource: never part of the scene, never awake.
         internal bool isAsset;
 
-        public GameObject() : this("New Game Object")
-        {
-        }
-
         public GameObject(string name)
         {
             this.name = name;
@@ -134,11 +125,6 @@ namespace UnityEngine
         }
 
         public Transform transform { get; private set; }
-
-        public GameObject gameObject
-        {
-            get { return this; }
-        }
 
         public bool activeSelf
         {
@@ -206,18 +192,6 @@ namespace UnityEngine
                 }
             }
             return default(T);
-        }
-
-        public Component GetComponent(Type type)
-        {
-            foreach (Component c in components)
-            {
-                if (type.IsInstanceOfType(c) && !c.destroyed)
-                {
-                    return c;
-                }
-            }
-            return null;
         }
 
         public T[] GetComponents<T>()
@@ -321,11 +295,6 @@ namespace UnityEngine
             return go.GetComponent<T>();
         }
 
-        public Component GetComponent(Type type)
-        {
-            return go.GetComponent(type);
-        }
-
         public T[] GetComponents<T>()
         {
             return go.GetComponents<T>();
@@ -334,16 +303,6 @@ namespace UnityEngine
         public T GetComponentInChildren<T>()
         {
             return go.GetComponentInChildren<T>();
-        }
-
-        public void SendMessage(string methodName)
-        {
-            go.SendMessage(methodName);
-        }
-
-        public void SendMessage(string methodName, object value)
-        {
-            go.SendMessage(methodName, value);
         }
 
         public void SendMessage(string methodName, SendMessageOptions options)
@@ -492,20 +451,10 @@ namespace UnityEngine
             get { return rotation * Vector3.right; }
         }
 
-        public Vector3 up
-        {
-            get { return rotation * Vector3.up; }
-        }
-
         public Transform parent
         {
             get { return parentT; }
             set { SetParent(value, true); }
-        }
-
-        public void SetParent(Transform newParent)
-        {
-            SetParent(newParent, true);
         }
 
         // Keeps the world position, rotation and scale when worldPositionStays is set.
@@ -614,11 +563,6 @@ namespace UnityEngine
         public void Rotate(Vector3 eulers)
         {
             localAngle += eulers.z;
-        }
-
-        public void Rotate(float x, float y, float z)
-        {
-            localAngle += z;
         }
     }
 }

@@ -18,9 +18,7 @@ namespace DG.Tweening
     public enum Ease
     {
         Linear,
-        InQuad,
         OutQuad,
-        InOutQuad,
         InFlash,
         OutFlash
     }
@@ -151,14 +149,11 @@ namespace DG.Tweening
             }
             switch (ease)
             {
-                case Ease.InQuad:
                 case Ease.InFlash:
                     return t * t;
                 case Ease.OutQuad:
                 case Ease.OutFlash:
                     return 1f - (1f - t) * (1f - t);
-                case Ease.InOutQuad:
-                    return t < 0.5f ? 2f * t * t : 1f - 2f * (1f - t) * (1f - t);
                 default:
                     return t;
             }
@@ -497,20 +492,11 @@ namespace DG.Tweening
     /// <summary>The tweens that the game makes, one per animated value.</summary>
     public static class ShortcutExtensions
     {
-        /// <summary>Moves the world position; with snapping the values are whole numbers.</summary>
+        /// <summary>Moves the world position; snapping to whole numbers is not done here.</summary>
         public static Tweener DOMove(this Transform target, Vector3 endValue, float duration, bool snapping = false)
         {
-            Func<Vector3, Vector3, float, Vector3> lerp = null;
-            if (snapping)
-            {
-                lerp = (a, b, t) =>
-                {
-                    Vector3 v = Tweener.LerpVector(a, b, t);
-                    return new Vector3((float)Math.Round(v.x), (float)Math.Round(v.y), (float)Math.Round(v.z));
-                };
-            }
             return DOTween.Add(new Tweener(target, duration, endValue,
-                () => target.position, v => target.position = v, lerp));
+                () => target.position, v => target.position = v, null));
         }
 
         public static Tweener DOLocalMove(this Transform target, Vector3 endValue, float duration)

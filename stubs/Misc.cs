@@ -27,11 +27,9 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None = 0,
-        Space = 32,
-        A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-        Escape = 27,
-        Return = 13,
+        N = 110,
+        P = 112,
+        R = 114,
     }
 
     public static class Input

@@ -14,7 +14,6 @@ namespace UnityEngine
         FreezePositionX = 1,
         FreezePositionY = 2,
         FreezeRotation = 4,
-        FreezePosition = 3,
         FreezeAll = 7
     }
 
@@ -63,12 +62,6 @@ namespace UnityEngine
     {
         public bool isTrigger;
         public Vector2 offset;
-
-        /// <summary>World axis-aligned box around the shape.</summary>
-        public Bounds bounds
-        {
-            get { return WorldBounds(); }
-        }
 
         internal virtual Bounds WorldBounds()
         {
@@ -242,18 +235,15 @@ namespace UnityEngine
     {
         private readonly Collider2D hitCollider;
         private readonly Vector2 hitPoint;
-        private readonly float hitDistance;
 
-        internal RaycastHit2D(Collider2D collider, Vector2 point, float distance)
+        internal RaycastHit2D(Collider2D collider, Vector2 point)
         {
             hitCollider = collider;
             hitPoint = point;
-            hitDistance = distance;
         }
 
         public Collider2D collider { get { return hitCollider; } }
         public Vector2 point { get { return hitPoint; } }
-        public float distance { get { return hitDistance; } }
         public Transform transform { get { return hitCollider != null ? hitCollider.transform : null; } }
     }
 
@@ -282,7 +272,7 @@ namespace UnityEngine
             {
                 return new RaycastHit2D();
             }
-            return new RaycastHit2D(best, origin + dir * bestDistance, bestDistance);
+            return new RaycastHit2D(best, origin + dir * bestDistance);
         }
 
         /// <summary>Every collider whose shape overlaps the axis-aligned rectangle with corners a and b.</summary>

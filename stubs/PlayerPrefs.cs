@@ -47,13 +47,6 @@ namespace UnityEngine
             Set(key, value);
         }
 
-        public static void DeleteAll()
-        {
-            loaded = true;
-            entries.Clear();
-            Write();
-        }
-
         static string Get(string key)
         {
             Load();

@@ -13,10 +13,6 @@ namespace UnityEngine
     {
         public Vector2 size = new Vector2(1f, 1f);
 
-        public Sprite()
-        {
-        }
-
         /// <summary>The sprite's own box: centred on zero, as large as <see cref="size"/>.</summary>
         public Bounds bounds
         {
@@ -32,27 +28,20 @@ namespace UnityEngine
         private const string MainTex = "_MainTex";
         private readonly Dictionary<string, Vector2> offsets = new Dictionary<string, Vector2>();
 
-        public Material()
-        {
-        }
-
-        /// <summary>The offset of "_MainTex".</summary>
+        /// <summary>The offset of "_MainTex", zero when none was set.</summary>
         public Vector2 mainTextureOffset
         {
-            get { return GetTextureOffset(MainTex); }
+            get
+            {
+                Vector2 value;
+                return offsets.TryGetValue(MainTex, out value) ? value : new Vector2(0f, 0f);
+            }
             set { SetTextureOffset(MainTex, value); }
         }
 
         public void SetTextureOffset(string name, Vector2 value)
         {
             offsets[name] = value;
-        }
-
-        /// <summary>The offset set for that name, zero when none was set.</summary>
-        public Vector2 GetTextureOffset(string name)
-        {
-            Vector2 value;
-            return offsets.TryGetValue(name, out value) ? value : new Vector2(0f, 0f);
         }
     }
 
@@ -73,7 +62,6 @@ namespace UnityEngine
                 }
                 return materialInstance;
             }
-            set { materialInstance = value; }
         }
     }
 
@@ -125,9 +113,6 @@ namespace UnityEngine
     {
         public float orthographicSize = 5f;
 
-        // Zero means: follow the screen's proportions.
-        private float aspectOverride;
-
         /// <summary>The first active, enabled camera in the scene, or null.</summary>
         public static Camera main
         {
@@ -149,23 +134,10 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Width over height: the screen's (9/16 on the default screen) unless set.</summary>
+        /// <summary>Width over height: the screen's (9/16 on the default screen).</summary>
         public float aspect
         {
-            get
-            {
-                if (aspectOverride > 0f)
-                {
-                    return aspectOverride;
-                }
-                return Screen.height > 0 ? (float)Screen.width / Screen.height : 9f / 16f;
-            }
-            set { aspectOverride = value; }
-        }
-
-        internal override void OnCopied(Component original)
-        {
-            aspectOverride = ((Camera)original).aspectOverride;
+            get { return Screen.height > 0 ? (float)Screen.width / Screen.height : 9f / 16f; }
         }
 
         // World units per screen pixel: the view height (2 × orthographicSize) over the screen height.

@@ -58,7 +58,6 @@ namespace UnityEngine.UI
         public ButtonClickedEvent onClick
         {
             get { return clickEvent; }
-            set { clickEvent = value ?? new ButtonClickedEvent(); }
         }
 
         /// <summary>A click: calls the listeners when the button is active and enabled.</summary>
@@ -82,7 +81,6 @@ namespace UnityEngine.UI
     public class Image : Behaviour
     {
         public Sprite sprite;
-        public Color color = Color.white;
 
         private float fill = 1f;
 

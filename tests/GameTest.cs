@@ -18,7 +18,6 @@ public abstract class GameTest : IDisposable
     {
         Debug.unityLogger.logEnabled = false;
         PlayerPrefs.FilePath = prefs;
-        PlayerPrefs.DeleteAll();
         Engine.Reset();
     }
 

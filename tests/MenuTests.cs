@@ -44,7 +44,7 @@ public class MenuTests : GameTest
 
         foreach (string button in new[] { "tripleRewardBtn", "backBtn" })
         {
-            PlayerPrefs.DeleteAll();
+            PlayerPrefs.SetInt("coincount", 100);
             BootWithGone(9000);
             Assert.True(Ctrl.mainUI.timeCoinTipEffect.activeSelf);
             Run("click timeCoinButton");

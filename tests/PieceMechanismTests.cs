@@ -85,7 +85,7 @@ public class PieceMechanismTests : GameTest
     static void Turn(Valve valve, int from, int to, bool hold = false)
     {
         Vector3 c = valve.transform.position;
-        System.Func<int, PointerEventData> at = a => At(c.x + Mathf.Cos(a * Mathf.Deg2Rad), c.y + Mathf.Sin(a * Mathf.Deg2Rad));
+        System.Func<int, PointerEventData> at = a => At(c.x + System.MathF.Cos(a * Mathf.Deg2Rad), c.y + System.MathF.Sin(a * Mathf.Deg2Rad));
         valve.OnPointerDown(at(from));
         for (int a = from; a != to;)
         {
@@ -282,7 +282,6 @@ public class PieceMechanismTests : GameTest
     [InlineData(true, -1)]
     public void ForceAreaPushesAndBlowsWindFromTheUpwindEdge(bool flipped, int dir)
     {
-        UnityEngine.Random.InitState(7);
         PlayFirstLevel();
         GameObject wind = Engine.Prefab("wind");
         wind.AddComponent<WindCrisp>();
@@ -404,18 +403,18 @@ public class PieceMechanismTests : GameTest
         Collider2D platform = Box("platform", 0, 1, 2, 1);
         Collider2D lift = Box("lift", 3, 1, 2, 1);
         Collider2D wall = Box("wall", -3, 1, 1, 1);
-        rider.SendMessage("OnCollisionEnter2D", new Collision2D(platform));
+        rider.gameObject.SendMessage("OnCollisionEnter2D", new Collision2D(platform));
         Assert.Same(platform.transform, rider.transform.parent);
         platform.transform.position += new Vector3(1, 0, 0);
-        rider.SendMessage("OnCollisionExit2D", new Collision2D(platform));
+        rider.gameObject.SendMessage("OnCollisionExit2D", new Collision2D(platform));
         Assert.Same(Level, rider.transform.parent);
         Near(1, 2, rider.transform);
         Enter(rider.gameObject, wall);
-        rider.SendMessage("OnCollisionEnter2D", new Collision2D(wall));
+        rider.gameObject.SendMessage("OnCollisionEnter2D", new Collision2D(wall));
         Assert.Same(Level, rider.transform.parent);
         Enter(rider.gameObject, lift);
         Assert.Same(lift.transform, rider.transform.parent);
-        rider.SendMessage("OnTriggerExit2D", lift);
+        rider.gameObject.SendMessage("OnTriggerExit2D", lift);
         Assert.Same(Level, rider.transform.parent);
     }
 
@@ -490,7 +489,7 @@ public class PieceMechanismTests : GameTest
         Assert.Equal(t * 0.5f, sea.material.mainTextureOffset.x, 4);
         Assert.Equal(t * 0.25f, sea.material.mainTextureOffset.y, 4);
         Assert.Equal(t * 0.1f, sky.material.mainTextureOffset.x, 4);
-        Assert.Equal(0.1f, back.material.GetTextureOffset("_MainTex").x, 4);
+        Assert.Equal(0.1f, back.material.mainTextureOffset.x, 4);
     }
 
     [Fact]
@@ -505,8 +504,8 @@ public class PieceMechanismTests : GameTest
             {
                 Engine.Frame();
                 float z = a.eulerAngles.z > 180 ? a.eulerAngles.z - 360 : a.eulerAngles.z;
-                min = Mathf.Min(min, z);
-                max = Mathf.Max(max, z);
+                min = System.Math.Min(min, z);
+                max = System.Math.Max(max, z);
             }
             Assert.InRange(min, -30.01f, -29.5f);
             Assert.InRange(max, 29.5f, 30.01f);
@@ -609,7 +608,7 @@ public class PieceMechanismTests : GameTest
         GameObject ok = Make("btnOK", panel, 0, 0);
         Make("Text", ok.transform, 0, 0).AddComponent<Text>();
         T piece = root.AddComponent<T>();
-        ok.AddComponent<Button>().onClick.AddListener(() => piece.SendMessage("OnClick"));
+        ok.AddComponent<Button>().onClick.AddListener(() => piece.gameObject.SendMessage("OnClick"));
         root.SetActive(true);
         return root;
     }
