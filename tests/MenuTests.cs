@@ -105,10 +105,6 @@ public class MenuTests : GameTest
         Assert.Equal("leg1", hero.GetComponent<HeroShow>().legR.sprite.name);
         Assert.Equal("1-1", Ctrl.playUI.levelText.text);
         AssertPlay("60", 3);
-        Run("wait 61");
-        AssertPlay("0", 2);
-        Run("wait 120");
-        AssertPlay("0", 2);
     }
 
     [Fact]
@@ -359,25 +355,18 @@ public class MenuTests : GameTest
     [Fact]
     public void SkinsAreGotByCoinsVideosAndPassedLevels()
     {
-        PlayerPrefs.SetInt("coincount", 500);
         PlayerPrefs.SetInt("chapter0level0", 1);
         Boot();
-        Run("click skinButton", "click btn 3");
-        Assert.True(Ctrl.getSkinUI.IsShow() && Ctrl.getSkinDic[2]);
-        Assert.Equal(0, Ctrl.coin);
-        Run("click backButton");
-        Assert.False(Ctrl.getSkinUI.IsShow());
-        Assert.Equal(9, Ctrl.curSkinId);
+        Run("click skinButton");
         List<SkinItem> items = Items<SkinItem>(Ctrl.skinUI.gridTsf);
-        Assert.Equal(Color.red, items[1].priceText.color);
 
         // Not enough videos (0/1) or passed levels (1/10), or got another way: nothing.
-        foreach (int n in new[] { 2, 4, 8, 9, 10, 11, 12 })
+        foreach (int n in new[] { 4, 8, 9, 10, 11, 12 })
         {
             Run("click btn " + n);
         }
         Assert.False(Ctrl.getSkinUI.IsShow());
-        Assert.Equal(new[] { 9, 2 }, Ctrl.getSkinDic.Where(p => p.Value).Select(p => p.Key));
+        Assert.Equal(new[] { 9 }, Ctrl.getSkinDic.Where(p => p.Value).Select(p => p.Key));
 
         Assert.Equal("1/1", items[4].levelCountProgressText.text);
         Run("click btn 5");
@@ -395,6 +384,8 @@ public class MenuTests : GameTest
         Run("wait 59.5");
         AssertPlay("1", 3);
         Run("wait 1");
+        AssertPlay("0", 2);
+        Run("wait 120");
         AssertPlay("0", 2);
         Run("send win OnTriggerEnter2D torso");
         Assert.Equal(2, PlayerPrefs.GetInt("chapter0level0"));

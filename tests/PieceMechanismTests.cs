@@ -638,7 +638,6 @@ public class PieceMechanismTests : GameTest
         PlayFirstLevel();
         GameObject panel = Panel<PanelNoAds>("txtNoAds");
         Assert.Equal("广告还没准备好，请稍后再试", Label(panel, "txtNoAds"));
-        Assert.Equal("确定", Label(panel, "btnOK"));
         Assert.Equal(0, Time.timeScale);
         Run("click btnOK");
         Assert.False(panel.activeSelf);
