@@ -7,8 +7,6 @@ public class GameData
 {
     private static GameData instance;
 
-    public bool isLocked;
-
     public static GameData getInstance()
     {
         if (null == instance)
@@ -19,12 +17,10 @@ public class GameData
     }
 
     /// <summary>
-    /// Remembers the lock; with pauseTime, play stops (timeScale 0) while locked and resumes when
-    /// unlocked.
+    /// With pauseTime, play stops (timeScale 0) while locked and resumes when unlocked.
     /// </summary>
     public void lockGame(bool locked, bool pauseTime)
     {
-        isLocked = locked;
         if (pauseTime)
         {
             Time.timeScale = locked ? 0f : 1f;

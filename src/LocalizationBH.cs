@@ -15,7 +15,7 @@ public class LocalizationBH : SingletonBH<LocalizationBH>
     public string GetString(string key)
     {
         string value;
-        if (null != key && stringDic.TryGetValue(key, out value))
+        if (stringDic.TryGetValue(key, out value))
         {
             return value;
         }

@@ -9,10 +9,7 @@ public class MessageTipUI : BasePanelUI
 
     public void ShowTip(string text, float seconds)
     {
-        if (null != tipText)
-        {
-            tipText.text = text;
-        }
+        tipText.text = text;
         Show();
         // A new tip restarts the timer.
         CancelInvoke("Hide");

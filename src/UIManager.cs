@@ -16,13 +16,7 @@ public class UIManager : Singleton<UIManager>
             return panel as T;
         }
 
-        GameObject prefab = Resources.Load<GameObject>(name);
-        if (null == prefab)
-        {
-            Debug.LogError(string.Format("没有名字为{0}的面板预制体", name));
-            return null;
-        }
-        GameObject panelObj = Object.Instantiate(prefab, transform);
+        GameObject panelObj = Object.Instantiate(Resources.Load<GameObject>(name), transform);
         panelObj.name = name;
         T newPanel = panelObj.GetComponent<T>();
         panelDic[name] = newPanel;
