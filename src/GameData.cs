@@ -5,15 +5,9 @@ using UnityEngine;
 /// </summary>
 public class GameData
 {
-    private static GameData instance;
-
     public static GameData getInstance()
     {
-        if (null == instance)
-        {
-            instance = new GameData();
-        }
-        return instance;
+        return SingletonBH<GameData>.Instance;
     }
 
     /// <summary>

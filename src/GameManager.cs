@@ -5,15 +5,9 @@ using UnityEngine;
 /// </summary>
 public class GameManager
 {
-    private static GameManager instance;
-
     public static GameManager getInstance()
     {
-        if (null == instance)
-        {
-            instance = new GameManager();
-        }
-        return instance;
+        return SingletonBH<GameManager>.Instance;
     }
 
     // 停止所有正在播放、名字为 name 的音效。
