@@ -27,5 +27,6 @@ public class PanelNoAds : MonoBehaviour {
 
     public void OnClick() {
         this.gameObject.SetActive(false);
+        GameData.getInstance().lockGame(false, true);
     }
 }

@@ -633,7 +633,7 @@ public class PieceMechanismTests : GameTest
     }
 
     [Fact]
-    public void NoAdsShowsItsTextsAndHoldsTheGame()
+    public void NoAdsShowsItsTextsAndHoldsTheGameUntilOK()
     {
         PlayFirstLevel();
         GameObject panel = Panel<PanelNoAds>("txtNoAds");
@@ -641,5 +641,6 @@ public class PieceMechanismTests : GameTest
         Assert.Equal(0, Time.timeScale);
         Run("click btnOK");
         Assert.False(panel.activeSelf);
+        Assert.Equal(1, Time.timeScale);
     }
 }
