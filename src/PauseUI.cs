@@ -12,7 +12,7 @@ public class PauseUI : BasePanelUI
     {
         base.BtnEvent();
         // Resuming restarts the star countdown, which PlayUI cancelled when pause opened;
-        // UpdateOneStarTime shows the current value, then reschedules.
+        // UpdateOneStarTime shows the current value, then reschedules unless it has run out.
         contionueButton.onClick.AddListener(() =>
         {
             Singleton<SoundManager>.Instance.PlayAudio("click");

@@ -63,15 +63,19 @@ public class PlayUI : BasePanelUI
 
     public void UpdateOneStarTime()
     {
+        // A countdown that has run out stays at 0 on screen; resuming does not start it again.
+        if (oneStarTime < 0)
+        {
+            return;
+        }
         oneStarText.text = oneStarTime.ToString();
         oneStarTime--;
         // The counter counts 60 to 0 once per second and only loses one star when it goes below
-        // zero; it then stays at 0 and the loop stops, so only one star is ever lost this way.
+        // zero; the loop then stops, so only one star is ever lost this way.
         if (oneStarTime < 0)
         {
             CancelInvoke();
             ReduceStar();
-            oneStarTime = 0;
         }
         else
         {

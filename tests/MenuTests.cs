@@ -121,7 +121,8 @@ public class MenuTests : GameTest
         Assert.False(Ctrl.pauseUI.IsShow());
         AssertPlay("33", 3);
 
-        Run("wait 40");
+        Run("wait 40", "click pauseButton", "click contionueButton", "wait 2");
+        AssertPlay("0", 2);
         Level old = Ctrl.curLevel;
         Run("click pauseButton", "click replayButton");
         Assert.True(old == null && Ctrl.curLevel != null);
