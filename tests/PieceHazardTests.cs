@@ -207,6 +207,9 @@ public class PieceHazardTests : GameTest
         Engine.Seconds(0.32f);
         Assert.True(b[0] == null && b[1] == null && b[2] == null);
         Assert.False(b[3] == null);
+        b[3].SendMessage("safe", false);
+        Enter(b[3], Bullet());
+        Assert.Equal(new[] { "explode" }, Triggers(b[3]));
     }
 
     static GameObject Bee(float x, float y)

@@ -67,9 +67,9 @@ namespace BalloonUp
 
         }
 
-        private void safe()
+        private void safe(bool _isSafe = true)
         {
-            isSafe = true;
+            isSafe = _isSafe;
         }
 
         public void explode()
