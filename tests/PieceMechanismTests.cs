@@ -142,6 +142,10 @@ public class PieceMechanismTests : GameTest
         turner.isRotate = true;
         turner.offsetMin = -1;
         turner.offsetMax = 1;
+        Transform flat = Make("bar", Level, 2, -2).transform;
+        Valve below = MakeValve(2, -3, flat);
+        below.isRotate = true;
+        below.offsetMin = -1;
         Engine.Frame();
         Turn(sideways, 0, -120);
         Near(-2.1f, 2, slide);
@@ -149,6 +153,8 @@ public class PieceMechanismTests : GameTest
         Assert.Equal(91, arm.eulerAngles.z, 2);
         Turn(turner, 0, 100);
         Assert.Equal(89, arm.eulerAngles.z, 2);
+        Turn(below, 0, 100);
+        Assert.Equal(359, flat.eulerAngles.z, 2);
     }
 
     // A fan box at (5, 3) with its switch below; its rays start at x = 4.4 (5.6 when flipped).

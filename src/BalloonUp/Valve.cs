@@ -126,6 +126,10 @@ namespace BalloonUp
                 else
                 {
                     float angZ = bar.transform.localEulerAngles.z;
+                    // A reading more than half a turn above the limits' middle is the same angle
+                    // below zero, e.g. 359 is -1 for limits -30..30.
+                    if (angZ > (min + max) / 2 + 180)
+                        angZ -= 360;
                     angZ = Mathf.Clamp(angZ, min, max);
                     // Rotation limits below zero are wrapped back into the 0..360 range that
                     // localEulerAngles uses.
