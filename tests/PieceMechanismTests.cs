@@ -210,6 +210,10 @@ public class PieceMechanismTests : GameTest
         fan.transform.parent.position += new Vector3(0, 1, 0);
         fan.OnPointerUp(At(6, 2.5f));
         Near(5, 3.5f, fan.transform);
+        fan.transform.parent.position += new Vector3(3, 0, 0);
+        fan.OnPointerDown(At(8, 3.5f));
+        fan.OnDrag(At(7.95f, 3.5f));
+        Near(7.8f, 3.5f, fan.transform);
     }
 
     // A fan at (5, 3); its rays start below the core: at y 2, or x 4.4 when sideways (and flipped).

@@ -157,14 +157,18 @@ namespace BalloonUp
         {
             mousepos = Camera.main.ScreenToWorldPoint(eventData.position);
             Vector3 a = new Vector3(mousepos.x, transform.position.y, 0) + offSet;
+            // The rest spot and both ends follow the fan if it moved since the last release.
+            var restX = startPos.x + transform.parent.position.x - parentStartPos.x;
+            min = restX + offSetMin;
+            max = restX + offsetMax;
             // The handle snaps to one end. An exact match with the rest position turns the fan
             // off.
-            if (a.x > startPos.x)
+            if (a.x > restX)
             {
                 transform.position = new Vector3(max, transform.position.y, 0);
                 dir = 1;
             }
-            else if (a.x < startPos.x)
+            else if (a.x < restX)
             {
                 transform.position = new Vector3(min, transform.position.y, 0);
                 dir = -1;
