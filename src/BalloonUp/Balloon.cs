@@ -144,7 +144,8 @@ namespace BalloonUp
         public void explode()
         {
             Debug.Log("explode");
-            if (!isSafe)
+            // A balloon already popping costs no further star.
+            if (!isSafe && !isExplode)
             {
                 GameCtrl.Instance.playUI.ReduceStar();
                 isExplode = true;
@@ -160,15 +161,15 @@ namespace BalloonUp
         }
 
         /// <summary>
-        /// Pops every listed balloon still present, one star each. Only this balloon's isExplode
-        /// flag is set.
+        /// Pops every listed balloon still present and not yet popping, one star each, and marks
+        /// each one popped.
         /// </summary>
         public void explodeall()
         {
-            isExplode = true;
             Debug.Log("explodeAll");
-            if (balloons[0] != null)
+            if (balloons[0] != null && !balloons[0].GetComponent<Balloon>().isExplode)
             {
+                balloons[0].GetComponent<Balloon>().isExplode = true;
                 GameCtrl.Instance.playUI.ReduceStar();
                 balloons[0].GetComponent<Animator>().SetTrigger("explode");
                 SoundManager.Instance.PlayAudio("balloon");
@@ -176,8 +177,9 @@ namespace BalloonUp
                 balloons[0].GetComponent<CircleCollider2D>().enabled = false;
                 Destroy(balloons[0], 0.3f);
             }
-            if (balloons[1] != null)
+            if (balloons[1] != null && !balloons[1].GetComponent<Balloon>().isExplode)
             {
+                balloons[1].GetComponent<Balloon>().isExplode = true;
                 GameCtrl.Instance.playUI.ReduceStar();
                 balloons[1].GetComponent<Animator>().SetTrigger("explode");
                 SoundManager.Instance.PlayAudio("balloon");
@@ -185,6 +187,7 @@ namespace BalloonUp
                 balloons[1].GetComponent<CircleCollider2D>().enabled = false;
                 Destroy(balloons[1], 0.3f);
             }
+            isExplode = true;
         }
     }
 }
