@@ -96,5 +96,11 @@ namespace BalloonUp
             Destroy(gameObject, 0.3f);
         }
 
+        void OnDestroy()
+        {
+            // The parked template is no child of the cloud, so it goes with it.
+            Destroy(snowCrisp);
+        }
+
     }
 }

@@ -92,5 +92,11 @@ namespace BalloonUp
             Destroy(gameObject, 1f);
 
         }
+
+        void OnDestroy()
+        {
+            // The parked template is no child of the enemy, so it goes with it.
+            Destroy(bullet);
+        }
     }
 }
