@@ -66,11 +66,11 @@ namespace BalloonUp
             {
                 // z is forced to 0 so the camera-plane z from ScreenToWorldPoint does not move the
                 // bar in depth.
-                transform.position = new Vector3(Mathf.Clamp(mousepos.x, min, max), transform.position.y, 0);
+                transform.position = new Vector3(Mathf.Clamp(mousepos.x + offSet.x, min, max), transform.position.y, 0);
             }
             if (lockX)
             {
-                transform.position = new Vector3(transform.position.x, Mathf.Clamp(mousepos.y, min, max), 0);
+                transform.position = new Vector3(transform.position.x, Mathf.Clamp(mousepos.y + offSet.y, min, max), 0);
             }
         }
     }
