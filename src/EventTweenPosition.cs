@@ -67,16 +67,17 @@ public class EventTweenPosition : MonoBehaviour {
 
     public void PlayBackward()
     {
+        // Finishes an in-flight outward move, even before the first return move exists.
+        if (tweener1 != null && tweener1.IsPlaying())
+        {
+            tweener1.Complete();
+        }
         if (tweener2 == null)
         {
             tweener2 = GetTweener2();
         }
         else
         {
-            if (tweener1 != null && tweener1.IsPlaying())
-            {
-                tweener1.Complete();
-            }
             tweener2.Restart();
         }
 
