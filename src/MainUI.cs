@@ -78,7 +78,7 @@ public class MainUI : BasePanelUI
         {
             Singleton<GameCtrl>.Instance.UpdateCoin(timeCoinCount);
             // Collecting resets the full time to now + 18000 s, so the counter restarts from zero.
-            Singleton<GameCtrl>.Instance.UpdateFullCoinTime(Singleton<GameCtrl>.Instance.DateTime2SecondTime(System.DateTime.Now) + 18000);
+            Singleton<GameCtrl>.Instance.UpdateFullCoinTime(Singleton<GameCtrl>.Instance.DateTime2SecondTime(System.DateTime.Now) + UConst.VALUE_FULLCOIN_CYCLE_TIME);
             UpdateTimeCoin();
             UpdateCoinCount();
         }
@@ -89,7 +89,7 @@ public class MainUI : BasePanelUI
             Singleton<GameCtrl>.Instance.tripleRewardCoinUI.Show(timeCoinCount, () =>
             {
                 Singleton<SoundManager>.Instance.PlayAudio("coin");
-                Singleton<GameCtrl>.Instance.UpdateFullCoinTime(Singleton<GameCtrl>.Instance.DateTime2SecondTime(System.DateTime.Now) + 18000);
+                Singleton<GameCtrl>.Instance.UpdateFullCoinTime(Singleton<GameCtrl>.Instance.DateTime2SecondTime(System.DateTime.Now) + UConst.VALUE_FULLCOIN_CYCLE_TIME);
                 UpdateTimeCoin();
                 UpdateCoinCount();
             });
@@ -156,7 +156,7 @@ public class MainUI : BasePanelUI
             timeCoinText.text = "已达上限";
             // At or past the full time the count is pinned to the cap of 600 and the one-second
             // refresh stops.
-            timeCoinCount = 18000 / 30;
+            timeCoinCount = UConst.VALUE_FULLCOIN_CYCLE_TIME / 30;
             timeCoinCountText.text = timeCoinCount.ToString();
             CancelInvoke();
         }
@@ -166,7 +166,7 @@ public class MainUI : BasePanelUI
             timeCoinText.text = Util.GetStringByTime(curTimeSecond);
             // Coins earned = elapsed seconds / 30; e.g. 3000 s remaining gives (18000 - 3000) / 30
             // = 500.
-            timeCoinCount = (18000 - curTimeSecond) / 30;
+            timeCoinCount = (UConst.VALUE_FULLCOIN_CYCLE_TIME - curTimeSecond) / 30;
             timeCoinCountText.text = timeCoinCount.ToString();
             // Schedules itself every second until the cap is reached; CancelInvoke in the capped
             // branch ends the loop.

@@ -29,7 +29,7 @@ public class PlayUI : BasePanelUI
         base.Show();
         levelText.text = string.Format(@"{0}-{1}", Singleton<GameCtrl>.Instance.chapterId + 1, Singleton<GameCtrl>.Instance.levelId + 1);
         // Each run starts with 3 stars and a 60-second countdown.
-        oneStarTime = 60;
+        oneStarTime = UConst.VALUE_ONE_STAR_TIME;
         starCount = 3;
         UpdateOneStarTime();
         UpdateStar(3);
