@@ -79,15 +79,15 @@ public class ChapterArchive
     /// <returns></returns>
     public int GetLevelPassCount()
     {
-        int star = 0;
+        int passCount = 0;
         foreach (var item in levelScoreDic)
         {
             if(item.Value> 0)
             {
-                star++;
+                passCount++;
             }
         }
 
-        return star;
+        return passCount;
     }
 }

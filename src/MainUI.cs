@@ -162,11 +162,11 @@ public class MainUI : BasePanelUI
         }
         else
         {
-            int curTimeSecond = (int)(Singleton<GameCtrl>.Instance.fullCoinTime - curTime);
-            timeCoinText.text = Util.GetStringByTime(curTimeSecond);
+            int remainingSeconds = (int)(Singleton<GameCtrl>.Instance.fullCoinTime - curTime);
+            timeCoinText.text = Util.GetStringByTime(remainingSeconds);
             // Coins earned = elapsed seconds / 30; e.g. 3000 s remaining gives (18000 - 3000) / 30
             // = 500.
-            timeCoinCount = (UConst.VALUE_FULLCOIN_CYCLE_TIME - curTimeSecond) / 30;
+            timeCoinCount = (UConst.VALUE_FULLCOIN_CYCLE_TIME - remainingSeconds) / 30;
             timeCoinCountText.text = timeCoinCount.ToString();
             // Schedules itself every second until the cap is reached; CancelInvoke in the capped
             // branch ends the loop.

@@ -22,13 +22,13 @@ namespace BalloonUp
             // gives local corners (-1.5, 2.5) and (1.5, -2.5).
             var yTop = box.offset.y + box.size.y / 2 + 0.5f;
             var yDown = box.offset.y - box.size.y / 2 - 0.5f;
-            var xRight = box.offset.x - box.size.x / 2 - 0.5f;
-            var xLeft = box.offset.x + box.size.x / 2 + 0.5f;
+            var xLeft = box.offset.x - box.size.x / 2 - 0.5f;
+            var xRight = box.offset.x + box.size.x / 2 + 0.5f;
 
             // Corners are fixed in world space once, so moving or rotating the zone later leaves
             // the pull area where it started.
-            pt1 = transform.TransformPoint(new Vector2(xRight, yTop));
-            pt2 = transform.TransformPoint(new Vector2(xLeft, yDown));
+            pt1 = transform.TransformPoint(new Vector2(xLeft, yTop));
+            pt2 = transform.TransformPoint(new Vector2(xRight, yDown));
         }
 
         void Update()
