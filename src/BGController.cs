@@ -5,7 +5,7 @@ public class BGController : MonoBehaviour {
     GameObject bg;
     MeshRenderer bgMesh;
 
-    float n = 0;
+    float offsetX = 0;
     
     void Start () {
         bgMesh = GetComponent<MeshRenderer>();
@@ -13,7 +13,7 @@ public class BGController : MonoBehaviour {
 
     void FixedUpdate () {
         // Grows 0.02 per physics tick; at 50 ticks a second, one texture width per second.
-        n += 0.02f;
-        bgMesh.material.SetTextureOffset ("_MainTex", new Vector2(n, 0f));
+        offsetX += 0.02f;
+        bgMesh.material.SetTextureOffset ("_MainTex", new Vector2(offsetX, 0f));
     }
 }

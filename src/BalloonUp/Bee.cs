@@ -74,8 +74,8 @@ namespace BalloonUp
             if (isExplode)
                 return;
             var harmer = collision.gameObject.GetComponent<Harmer>();
-            var not = collision.gameObject.GetComponent<Bee>() != null;
-            if (harmer != null && !not)
+            var isBee = collision.gameObject.GetComponent<Bee>() != null;
+            if (harmer != null && !isBee)
             {
                 if (collision.relativeVelocity.magnitude >= harmer.harmForce)
                 {
