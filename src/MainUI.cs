@@ -174,6 +174,6 @@ public class MainUI : BasePanelUI
         }
         // The tip effect appears only once collecting would go through the triple-reward panel
         // (over 100 coins).
-        timeCoinTipEffect.SetActive((timeCoinCount > 100));
+        timeCoinTipEffect.SetActive(timeCoinCount > 100);
     }
 }

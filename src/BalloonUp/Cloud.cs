@@ -13,7 +13,7 @@ namespace BalloonUp
         void Start()
         {
             cloudSp = GetComponent<SpriteRenderer>().sprite;
-            snowCrisp = Resources.Load("snowcrisp") as GameObject; ;
+            snowCrisp = Resources.Load("snowcrisp") as GameObject;
             // A single template is parked far off-screen and kept kinematic. Each tick clones it
             // and turns physics on for the clone only.
             snowCrisp = Instantiate(snowCrisp);

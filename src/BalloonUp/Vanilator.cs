@@ -60,7 +60,6 @@ namespace BalloonUp
             {
                 ForceRay forceRay1 = new ForceRay();
                 var newRay = Instantiate(forceRay);
-                var val2 = i % 2;
                 newRay.transform.parent = transform;
                 newRay.transform.localPosition = forceRay.transform.localPosition;
                 newRay.transform.localRotation = Quaternion.Euler(Vector3.zero);
@@ -119,7 +118,7 @@ namespace BalloonUp
                     }
                     // Without a distance limit the ray reaches the first collider in its path at
                     // any range.
-                    RaycastHit2D hit = Physics2D.Raycast((Vector2)r.ray.transform.position, raycastVector);
+                    RaycastHit2D hit = Physics2D.Raycast(r.ray.transform.position, raycastVector);
                     if (null != hit.collider)
                     {
                         float dis;
