@@ -48,8 +48,6 @@ namespace BalloonUp
             fanAnim = transform.parent.Find("fan").GetComponent<Animator>();
             startPos = transform.position;
             parentStartPos = transform.parent.position;
-            min = transform.position.x + offSetMin;
-            max = transform.position.x + offsetMax;
             // This is -1 when the fan sprite is flipped. It mirrors the ray direction and the
             // particle direction.
             isFlipped = transform.parent.GetComponent<SpriteRenderer>().flipX ? -1 : 1;
